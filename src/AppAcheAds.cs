@@ -49,6 +49,10 @@ public class AppAcheAds : MonoBehaviour
     private static GameObject prefab;
     private static bool isLoaded = false;
     private static IAppAcheAdsListener listener;
+    /// <summary>
+    /// The AppAche API address; a setting, so that another server can stand in for it.
+    /// </summary>
+    public static string ApiURL = "https://www.appache.me/api/games/";
 
     public static bool IsLoaded
     {
@@ -90,7 +94,7 @@ public class AppAcheAds : MonoBehaviour
     {
         // Russian system language requests Russian content; every other language gets English.
         var loc = (Application.systemLanguage == SystemLanguage.Russian) ? "/rus/" : "/eng/";
-        var url = "https://www.appache.me/api/games/" + key + loc;
+        var url = ApiURL + key + loc;
         var www = new WWW(url);
 
         yield return www;

@@ -38,9 +38,9 @@ public class AppAcheAdsScheduler : MonoBehaviour {
 		Destroy(gameObject);
 	}
 
-	private IEnumerator sendClick()
+	public static IEnumerator sendClick()
 	{
-		var url = "https://www.appache.me/api/games/" + AppAcheAd.Key + "/click/";
+		var url = AppAcheAds.ApiURL + AppAcheAd.Key + "/click/";
 		var www = new WWW(url);
 
 		yield return www;

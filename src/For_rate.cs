@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Rating prompt; only "no" writes the rate_on preference.
+/// Rating prompt; "yes" opens the rating window, and only "no" writes the rate_on preference.
 /// </summary>
 public class For_rate : MonoBehaviour
 {
@@ -15,14 +15,13 @@ public class For_rate : MonoBehaviour
     public void yes()
     {
         sound[3].Play();
+        Instantiate(GameObject.Find("Dont_destroy").GetComponent<dont_destroy>().Prefab_Rate);
         Destroy(this.gameObject);
     }
     public void no()
     {
         sound[1].Play();
         PlayerPrefs.SetInt("rate_on",0);
-        // This overwrites the same key with a string after the int write.
-        PlayerPrefs.SetString("rate_on",Initializer.rate_on.ToString());
         Destroy(this.gameObject);
     }
     public void later()

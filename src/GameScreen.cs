@@ -156,6 +156,12 @@ public class GameScreen : MonoBehaviour
             // The reward is 5 coins per map number, so map 0 pays nothing.
             Initializer.coins += 5*Initializer.choosen_map;
             PlayerPrefs.SetInt("coins", Initializer.coins);
+            // Winning the tutorial map ends the tutorial, after which interstitials may show.
+            if (Initializer.choosen_map == 0)
+            {
+                Initializer.tutorial = true;
+                PlayerPrefs.SetString("tutorial", Initializer.tutorial.ToString());
+            }
         }
     }
 
