@@ -12,6 +12,7 @@ public static class Game
 
     public static void Start()
     {
+        Application.identifier = "com.example.orcarcher";
         AppAcheAds.ApiURL = AppAcheServer.Server.Start();
         Scenes.Register();
         SceneManager.LoadScene("Initializer");
@@ -24,6 +25,19 @@ public static class Game
     public static void Do(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        try
+        {
+            Command(words);
+        }
+        catch (Exception)
+        {
+            Console.WriteLine("commands: tap <Component>.<method> [arg], release, hit <object> <target>, key Escape, wait <seconds>, show");
+        }
+        Frame();
+    }
+
+    static void Command(string[] words)
+    {
         switch (words.FirstOrDefault())
         {
             case "tap":
@@ -49,10 +63,8 @@ public static class Game
             case null:
                 break;
             default:
-                Console.WriteLine("commands: tap <Component>.<method> [arg], release, hit <object> <target>, key Escape, wait <seconds>, show");
-                break;
+                throw new ArgumentException(words[0]);
         }
-        Frame();
     }
 
     static void Frame()
@@ -66,8 +78,8 @@ public static class Game
     static void Tap(string component, string method, string arg)
     {
         var target = EngineHost.Objects().SelectMany(g => g.GetComponents<MonoBehaviour>()).FirstOrDefault(b => b.GetType().Name == component);
-        if (target == null)
-            Console.WriteLine("no " + component + " on the screen");
+        if (target == null || target.GetType().GetMethod(method) == null)
+            Console.WriteLine("no " + component + "." + method + " on the screen");
         else
             EngineHost.Call(target, method, int.TryParse(arg, out var number) ? number : arg);
     }

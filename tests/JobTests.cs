@@ -90,7 +90,7 @@ public class JobTests : GameTest
         Assert.Equal(0.15f, Find("fon_ship").transform.localScale.x, 3);
         Do("wait 2");
         Assert.Null(Find("Orcs/Orc"));
-        Assert.NotNull(Find("Orcs/Orc(Clone)"));
+        Assert.NotEqual(0, Find("Orcs/Orc(Clone)/bow_hand").transform.eulerAngles.z);
     }
 
     [Fact]

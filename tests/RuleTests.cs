@@ -83,7 +83,9 @@ public class RuleTests : GameTest
         Do("tap MapScreen.click_Music");
         Assert.Equal("music_off", SpriteOf("btnSound"));
         Assert.False(Find("Dont_destroy").GetComponents<AudioSource>()[3].isPlaying);
-        Do("tap MapScreen.buy_coins", "key Escape", "wait 0.1");
+        Do("tap MapScreen.buy_coins");
+        Assert.Equal("View ads to add coins?", TextOf("Text_adv"));
+        Do("key Escape", "wait 0.1");
         Assert.Equal("MapScreen", Scene);
         Assert.Null(Find("ADV_window(Clone)"));
         Do("key Escape", "wait 0.1");
@@ -112,16 +114,27 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void The_star_line_moves_and_asks_for_the_next_past_the_middle()
+    {
+        Boot();
+        ToMap();
+        var line = Find("BG/StarLine(Clone)").GetComponent<RectTransform>();
+        Do("wait 5");
+        Assert.True(line.anchoredPosition.x > 0);
+        Assert.Equal(2, GameObject.FindObjectsOfType<FonMoving>().Length);
+    }
+
+    [Fact]
     public void Resurrection_costs_10_coins_and_brings_the_hero_back_with_1_life()
     {
         Boot(() => PlayerPrefs.SetInt("coins", 10));
         StartLevel(1);
         Do("hit arrow_orc(Clone) Hero_1", "wait 1", "hit arrow_orc(Clone) Hero_1", "wait 0.1");
-        Assert.True(Find("Hero_1/persona").GetComponent<Animator>().GetBool("dead"));
+        Assert.False(Find("Hero_1/bow_hand").GetComponent<UnityEngine.UI.Image>().enabled);
         Do("tap GameOver.continueGame", "tap Buy_window.buy_yes", "wait 0.1");
         Assert.Equal(1, Level.lifes);
         Assert.Equal(0, Initializer.coins);
-        Assert.False(Find("Hero_1/persona").GetComponent<Animator>().GetBool("dead"));
+        Assert.True(Find("Hero_1/bow_hand").GetComponent<UnityEngine.UI.Image>().enabled);
         Assert.Null(Find("GameOver(Clone)"));
     }
 

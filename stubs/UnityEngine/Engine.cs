@@ -126,18 +126,11 @@ namespace UnityEngine
     {
     }
 
+    // Animations are not played here.
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-
         public void SetBool(string name, bool value)
         {
-            bools[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            return bools.TryGetValue(name, out var value) && value;
         }
 
         public void Play(string stateName)
@@ -176,13 +169,12 @@ namespace UnityEngine
         }
     }
 
+    // Named after its art: the path it was loaded from, or the address of a downloaded texture.
     public class Sprite : Object
     {
-        public Texture2D texture;
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { name = texture.name, texture = texture };
+            return new Sprite { name = texture.name };
         }
     }
 

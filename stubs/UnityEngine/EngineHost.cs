@@ -154,9 +154,9 @@ namespace UnityEngine
             {
                 info.Invoke(target, info.GetParameters().Length == 0 ? null : args);
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
-                Fail(e.InnerException);
+                Fail(e is TargetInvocationException ? e.InnerException : e);
             }
         }
 
