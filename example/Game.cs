@@ -21,7 +21,7 @@ public static class Game
             Frame();
     }
 
-    // tap <Component>.<method> [arg], release, hit <object> <target>, key <KeyCode>, wait <seconds>, show
+    // tap <Component>.<method> [arg], move <x> <y>, release, hit <object> <target>, key <KeyCode>, wait <seconds>, show
     public static void Do(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -31,7 +31,7 @@ public static class Game
         }
         catch (Exception)
         {
-            Console.WriteLine("commands: tap <Component>.<method> [arg], release, hit <object> <target>, key Escape, wait <seconds>, show");
+            Console.WriteLine("commands: tap <Component>.<method> [arg], move <x> <y>, release, hit <object> <target>, key Escape, wait <seconds>, show");
         }
         Frame();
     }
@@ -43,6 +43,9 @@ public static class Game
             case "tap":
                 var name = words[1].Split('.');
                 Tap(name[0], name[1], words.Length > 2 ? words[2] : null);
+                break;
+            case "move":
+                Input.mousePosition = new Vector3(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), 0);
                 break;
             case "release":
                 EngineHost.Release();
@@ -84,10 +87,10 @@ public static class Game
             EngineHost.Call(target, method, int.TryParse(arg, out var number) ? number : arg);
     }
 
-    // Physics contact, as the engine reports it between two enabled colliders.
+    // Physics contact, as the engine reports it between two enabled colliders while time runs.
     static void Hit(GameObject obj, GameObject target)
     {
-        if (obj && target && obj.GetComponent<Collider>().enabled && target.GetComponent<Collider>().enabled)
+        if (Time.timeScale > 0 && obj && target && obj.GetComponent<Collider>().enabled && target.GetComponent<Collider>().enabled)
             obj.SendMessage("OnTriggerEnter", target.GetComponent<Collider>());
         else
             Console.WriteLine("no contact");
@@ -106,7 +109,8 @@ public static class Game
             if (text)
                 Console.WriteLine("  " + path + ": " + (text.enabled ? "\"" + text.text + "\"" : "(hidden)"));
             else if (image)
-                Console.WriteLine("  " + path + ": " + (image.enabled ? "[" + (image.sprite ? image.sprite.name : "") + "]" : "(hidden)"));
+                Console.WriteLine("  " + path + ": " + (image.enabled ? "[" + (image.sprite ? image.sprite.name : "") + "]"
+                    + (g.transform.eulerAngles.z != 0 ? " turned " + g.transform.eulerAngles.z.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) : "") : "(hidden)"));
         }
     }
 }

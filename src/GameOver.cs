@@ -103,11 +103,10 @@ public class GameOver : MonoBehaviour
         else
         {
             GameObject.Find("Canvas").GetComponent<GameScreen>().lifes = 2;
-            // Map 0 gets a target of 1 here, but 3 in GameScreen.Start.
             GameObject.Find("Canvas").GetComponent<GameScreen>().mission_target = Initializer.choosen_map * 10;
             if (GameObject.Find("Canvas").GetComponent<GameScreen>().mission_target == 0)
             {
-                GameObject.Find("Canvas").GetComponent<GameScreen>().mission_target = 1;
+                GameObject.Find("Canvas").GetComponent<GameScreen>().mission_target = 3;
             }
 
             GameObject.Find("Hero_" + Initializer.choosen_hero).GetComponent<Hero>().resurect();

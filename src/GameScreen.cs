@@ -181,9 +181,10 @@ public class GameScreen : MonoBehaviour
         }
         GameObject.Find("Hero_" + Initializer.choosen_hero).GetComponent<Hero>().dead_elf();
         Instantiate(Prefab_GameOver, GameObject.Find("Canvas/GO").transform);
-        // The score is kills made: the map's base target minus the target remaining.
-        GameObject.Find("txtResult").GetComponent<Text>().text = Localizator.GetTextValue("score_final") + ((Initializer.choosen_map*10)-mission_target);
-        mission_finished = ((Initializer.choosen_map * 10) - mission_target);
+        // The score is kills made: the level's target (3 on the tutorial map) minus the target remaining.
+        int level_target = (Initializer.choosen_map == 0) ? 3 : Initializer.choosen_map * 10;
+        GameObject.Find("txtResult").GetComponent<Text>().text = Localizator.GetTextValue("score_final") + (level_target-mission_target);
+        mission_finished = (level_target - mission_target);
     }
 
     public void add_orc()

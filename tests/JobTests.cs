@@ -198,7 +198,8 @@ public class JobTests : GameTest
         int clicks = AppAcheServer.Server.Clicks;
         Do("tap AppAcheAdsScheduler.onDownload", "wait 0.1");
         Assert.Contains("[browser] opens https://play.google.com/store/apps/details?id=com.example.towerkeeper", output.ToString());
-        Assert.Equal(clicks + 1, AppAcheServer.Server.Clicks);
+        // The click goes to the server over real HTTP, which may take longer than the frames did.
+        Assert.True(System.Threading.SpinWait.SpinUntil(() => AppAcheServer.Server.Clicks == clicks + 1, 5000));
         Assert.Null(Find("AppAcheAdsCanvas(Clone)"));
     }
 
@@ -215,7 +216,8 @@ public class JobTests : GameTest
         int clicks = AppAcheServer.Server.Clicks;
         Do("tap AppAcheAdsIcon.onClick", "wait 0.1");
         Assert.Contains("[browser] opens https://play.google.com/store/apps/details?id=com.example.towerkeeper", output.ToString());
-        Assert.Equal(clicks + 1, AppAcheServer.Server.Clicks);
+        // The click goes to the server over real HTTP, which may take longer than the frames did.
+        Assert.True(System.Threading.SpinWait.SpinUntil(() => AppAcheServer.Server.Clicks == clicks + 1, 5000));
     }
 
     [Fact]

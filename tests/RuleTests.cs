@@ -138,6 +138,33 @@ public class RuleTests : GameTest
         Assert.Null(Find("GameOver(Clone)"));
     }
 
+    // The finger 20 degrees above straight left of the bow hand turns the drawn bow up by 20;
+    // more than 30 degrees off turns nothing.
+    [Fact]
+    public void A_drawn_bow_turns_toward_the_finger_within_30_degrees_of_left()
+    {
+        Boot();
+        StartLevel(1);
+        var hand = Find("Hero_1/bow_hand").transform.position;
+        Do("tap Hero.ready_shot", "move " + (hand.x - 94) + " " + (hand.y + 34), "wait 0.1");
+        Assert.InRange(Find("Hero_1/bow_point").transform.eulerAngles.z, 339.5f, 340.5f);
+        Assert.InRange(Find("Hero_1/right_hand").transform.eulerAngles.z, 339.5f, 340.5f);
+        Do("move " + (hand.x - 50) + " " + (hand.y - 50), "wait 0.1");
+        Assert.InRange(Find("Hero_1/bow_point").transform.eulerAngles.z, 339.5f, 340.5f);
+    }
+
+    [Fact]
+    public void Losing_the_tutorial_map_counts_kills_from_its_target_of_3_and_a_restart_sets_3_again()
+    {
+        Boot();
+        StartLevel(0);
+        Kill();
+        Do("hit arrow_orc(Clone) Hero_1", "wait 1", "hit arrow_orc(Clone) Hero_1", "wait 0.1");
+        Assert.Equal("Number of killed orcs: 1", TextOf("txtResult"));
+        Do("tap GameOver.start_restart");
+        Assert.Equal(3, Level.mission_target);
+    }
+
     [Theory]
     [InlineData(2, "BG/fon_1", "BG/castle1", 0.5f)]
     [InlineData(3, "BG/fon_1_2", null, 0)]
