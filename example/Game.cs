@@ -1,6 +1,7 @@
 // Unity's part at run time: starts the game on the AppAche replacement and turns each typed command
 // into what the player does, then runs a frame.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -45,7 +46,7 @@ public static class Game
                 Tap(name[0], name[1], words.Length > 2 ? words[2] : null);
                 break;
             case "move":
-                Input.mousePosition = new Vector3(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), 0);
+                Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
                 break;
             case "release":
                 EngineHost.Release();
@@ -58,7 +59,7 @@ public static class Game
                 EngineHost.Press(Enum.Parse<KeyCode>(words[1]));
                 break;
             case "wait":
-                EngineHost.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) - EngineHost.FrameTime);
+                EngineHost.Run(float.Parse(words[1], CultureInfo.InvariantCulture) - EngineHost.FrameTime);
                 break;
             case "show":
                 Show();
@@ -110,7 +111,7 @@ public static class Game
                 Console.WriteLine("  " + path + ": " + (text.enabled ? "\"" + text.text + "\"" : "(hidden)"));
             else if (image)
                 Console.WriteLine("  " + path + ": " + (image.enabled ? "[" + (image.sprite ? image.sprite.name : "") + "]"
-                    + (g.transform.eulerAngles.z != 0 ? " turned " + g.transform.eulerAngles.z.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) : "") : "(hidden)"));
+                    + (g.transform.eulerAngles.z != 0 ? " turned " + g.transform.eulerAngles.z.ToString("0.#", CultureInfo.InvariantCulture) : "") : "(hidden)"));
         }
     }
 }
