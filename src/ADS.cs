@@ -60,6 +60,7 @@ public class ADS :  MonoBehaviour
         if (objects.Length > 1)
         {
             Destroy (gameObject);
+            return;
         }
         countADS=0; 
         isGoogleADS = true;
@@ -182,7 +183,7 @@ public class ADS :  MonoBehaviour
     public void ShowVideoAds()
     {
         // When no video can play, time is set back to 1 unless a GameOver screen is present.
-        if ((!Advertisement.isInitialized)||(!Advertisement.IsReady()))
+        if ((!Advertisement.isInitialized)||(!Advertisement.IsReady("rewardedVideo")))
         {
                  GameObject.Find("Dont_destroy").GetComponent<ToastMessageScript>().showToastOnUiThread(Localizator.GetTextValue("connecting_no_load"));
             if (!GameObject.Find("GameOver(Clone)"))
@@ -211,16 +212,16 @@ public class ADS :  MonoBehaviour
         }    
     }
       void HandleShowResult(ShowResult result) {
-        // Only a finished video pays out. A skipped or failed video grants nothing and leaves
-        // Time.timeScale unchanged.
+        // Only a finished video pays out. Whatever the result, time is set back to 1 unless a
+        // GameOver screen is present.
+        if (!GameObject.Find("GameOver(Clone)"))
+        {
+            Time.timeScale = 1;
+        } 
         if (result == ShowResult.Finished)
         {
             //Видео посмотрели - выдается бонус.     
       AnalyticVideoReward();
-            if (!GameObject.Find("GameOver(Clone)"))
-            {
-                Time.timeScale = 1;
-            } 
             //здесь давать какая то награда за просмотр
             Initializer.coins += 12;
             // Saved at once so the reward survives a restart.

@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Ad offer popup; both buttons close the window, and only the decline path restores game time.
+/// Ad offer popup; both buttons close the window, and only the decline path restores game time, unless a
+/// GameOver screen is present.
 /// </summary>
 public class ADV_window : MonoBehaviour
 {
@@ -24,7 +25,10 @@ public class ADV_window : MonoBehaviour
     }
     public void no_adv()
     {
-        Time.timeScale = 1;
+        if (!GameObject.Find("GameOver(Clone)"))
+        {
+            Time.timeScale = 1;
+        }
         sound_ADV[0].Play();
         Destroy(this.gameObject);
     }

@@ -74,7 +74,11 @@ public class Buy_window : MonoBehaviour
     public void buy_no()
     {
         sound[0].Play();
-        Time.timeScale=1;
+        // Time stays stopped while a GameOver screen is present.
+        if (!GameObject.Find("GameOver(Clone)"))
+        {
+            Time.timeScale=1;
+        }
         Destroy(this.gameObject);
     }
 

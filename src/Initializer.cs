@@ -57,7 +57,7 @@ public class Initializer : MonoBehaviour
         if (PlayerPrefs.HasKey("tutorial")) tutorial = bool.Parse(PlayerPrefs.GetString("tutorial"));
         else tutorial = false;
         if (PlayerPrefs.HasKey("coins")) coins = PlayerPrefs.GetInt("coins");
-        else tutorial = false;
+        else coins = 0;
         // The session count starts at 1 when nothing has been saved.
         if (PlayerPrefs.HasKey("numb_sesion")) numb_sesion = PlayerPrefs.GetInt("numb_sesion");
         else numb_sesion = 1;

@@ -121,7 +121,7 @@ public class MapScreen : MonoBehaviour
     {
             sound[0].Play();
             // The shop hint is marked as seen only when it was actually shown.
-            if (PlayerPrefs.GetInt("tut_shop", 0) == 0 && PlayerPrefs.GetInt("map_unlocked", 0) == 2)
+            if (PlayerPrefs.GetInt("tut_shop", 0) == 0 && PlayerPrefs.GetInt("map_unlocked", 0) >= 2)
             {
                 PlayerPrefs.SetInt("tut_shop", 1);
             }

@@ -10,12 +10,18 @@ public class arrow_orc : MonoBehaviour
     
     Vector3 vel, pos;
     Vector3 plu;
+    Orc owner;
 
     public int x=0;
 
     void Change_parent()
     {
         this.gameObject.transform.SetParent(GameObject.Find("Canvas/Arrow_mass").transform);
+    }
+    void Awake()
+    {
+        // The orc that nocks this arrow holds it when it is created.
+        owner = GetComponentInParent<Orc>();
     }
     void Start()
     {
@@ -39,15 +45,10 @@ public class arrow_orc : MonoBehaviour
         {
             x++;
             Invoke("Change_parent",0.1f);
-            // The shooting animation goes to the first orc found, which may not be the one that
-            // owns this arrow.
-            if (GameObject.Find("Orc")!=null)
+            // The shooting animation goes to the orc that nocked this arrow.
+            if (owner!=null)
             {
-            GameObject.Find("Orc").GetComponent<Orc>().orc_shoot();
-            }
-            else if (GameObject.Find("Orc(Clone)")!=null)
-            {
-                GameObject.Find("Orc(Clone)").GetComponent<Orc>().orc_shoot();
+            owner.orc_shoot();
             }
             rig = this.gameObject.GetComponent<Rigidbody>();
 

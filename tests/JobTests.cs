@@ -91,6 +91,18 @@ public class JobTests : GameTest
         Do("wait 2");
         Assert.Null(Find("Orcs/Orc"));
         Assert.NotEqual(0, Find("Orcs/Orc(Clone)/bow_hand").transform.eulerAngles.z);
+        // With two orcs, each one nocks its own next arrow after its shot.
+        Do("tap GameScreen.add_orc", "wait 0.5");
+        var orcs = GameObject.FindGameObjectsWithTag("Orc").Select(o => o.GetComponent<Orc>()).ToArray();
+        var nocked = new int[orcs.Length];
+        for (int i = 0; i < 40; i++)
+        {
+            Do("wait 0.05");
+            for (int o = 0; o < orcs.Length; o++)
+                nocked[o] += Object.FindObjectsOfType<arrow_orc>().Count(a => a.transform.parent == orcs[o].arrow_point.transform);
+        }
+        Assert.Equal(2, orcs.Length);
+        Assert.All(nocked, n => Assert.NotEqual(0, n));
     }
 
     [Fact]

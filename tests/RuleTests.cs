@@ -47,15 +47,16 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void A_skipped_video_pays_nothing_and_without_a_video_the_player_is_told()
+    public void A_skipped_video_pays_nothing_but_lets_the_level_run_and_without_a_video_the_player_is_told()
     {
         Boot();
-        ToMap();
+        StartLevel(1);
         Advertisement.Result = ShowResult.Skipped;
-        Do("tap MapScreen.buy_coins", "tap ADV_window.yes_adv");
+        Do("tap GameScreen.buy_coins", "tap ADV_window.yes_adv");
         Assert.Equal(0, Initializer.coins);
+        Assert.Equal(1, Time.timeScale);
         Advertisement.Ready = false;
-        Do("tap MapScreen.buy_coins", "tap ADV_window.yes_adv");
+        Do("tap GameScreen.buy_coins", "tap ADV_window.yes_adv");
         Assert.Equal("Advertising is loading...", TextOf("Toast"));
     }
 

@@ -28,7 +28,8 @@ namespace UnityEngine.Advertisements
             isInitialized = true;
         }
 
-        public static bool IsReady()
+        // Every placement here is a rewarded video, so Ready answers for each.
+        public static bool IsReady(string placementId)
         {
             return isInitialized && Ready;
         }

@@ -187,6 +187,14 @@ namespace UnityEngine
         {
             return gameObject.GetComponents<T>();
         }
+
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent)
+                if (t.GetComponent<T>() != null)
+                    return t.GetComponent<T>();
+            return default;
+        }
     }
 
     public class Behaviour : Component
