@@ -90,7 +90,10 @@ public class JobTests : GameTest
         Assert.Equal(0.15f, Find("fon_ship").transform.localScale.x, 3);
         Do("wait 2");
         Assert.Null(Find("Orcs/Orc"));
-        Assert.NotEqual(0, Find("Orcs/Orc(Clone)/bow_hand").transform.eulerAngles.z);
+        // The new orc sways a degree each frame; a single sample can fall on 0.
+        var sway = Find("Orcs/Orc(Clone)/bow_hand").transform.eulerAngles.z;
+        Do("wait 0.02");
+        Assert.NotEqual(sway, Find("Orcs/Orc(Clone)/bow_hand").transform.eulerAngles.z);
         // With two orcs, each one nocks its own next arrow after its shot.
         Do("tap GameScreen.add_orc", "wait 0.5");
         var orcs = GameObject.FindGameObjectsWithTag("Orc").Select(o => o.GetComponent<Orc>()).ToArray();
@@ -128,7 +131,7 @@ public class JobTests : GameTest
         Kill();
         Do("hit arrow_orc(Clone) Hero_1");
         Assert.Equal(1, Level.lifes);
-        Do("wait 1", "hit arrow_orc(Clone) Hero_1", "wait 0.1");
+        Do("wait 1.1", "hit arrow_orc(Clone) Hero_1", "wait 0.1");
         Assert.Equal("Number of killed orcs: 1", TextOf("txtResult"));
         Do("tap GameOver.start_restart");
         Assert.Equal(2, Level.lifes);

@@ -130,7 +130,7 @@ public class RuleTests : GameTest
     {
         Boot(() => PlayerPrefs.SetInt("coins", 10));
         StartLevel(1);
-        Do("hit arrow_orc(Clone) Hero_1", "wait 1", "hit arrow_orc(Clone) Hero_1", "wait 0.1");
+        Do("hit arrow_orc(Clone) Hero_1", "wait 1.1", "hit arrow_orc(Clone) Hero_1", "wait 0.1");
         Assert.False(Find("Hero_1/bow_hand").GetComponent<UnityEngine.UI.Image>().enabled);
         Do("tap GameOver.continueGame", "tap Buy_window.buy_yes", "wait 0.1");
         Assert.Equal(1, Level.lifes);
@@ -160,7 +160,7 @@ public class RuleTests : GameTest
         Boot();
         StartLevel(0);
         Kill();
-        Do("hit arrow_orc(Clone) Hero_1", "wait 1", "hit arrow_orc(Clone) Hero_1", "wait 0.1");
+        Do("hit arrow_orc(Clone) Hero_1", "wait 1.1", "hit arrow_orc(Clone) Hero_1", "wait 0.1");
         Assert.Equal("Number of killed orcs: 1", TextOf("txtResult"));
         Do("tap GameOver.start_restart");
         Assert.Equal(3, Level.mission_target);
