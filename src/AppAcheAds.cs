@@ -107,8 +107,6 @@ public class AppAcheAds : MonoBehaviour
 
             var json = SimpleJSON.JSON.Parse(www.text);
 
-            var utf8 = System.Text.Encoding.UTF8.GetBytes(json["caption"]);
-
             AppAcheAd.Name = json["caption"];
             AppAcheAd.ImageURL = json["image"];
             AppAcheAd.GameURL = json["url"];

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 /// </summary>
 public class GameOver : MonoBehaviour
 {
-    GameObject prefab;
     AudioSource[] sound;
     public GameObject[] Heroys; 
     public Sprite[] Bows;
@@ -66,8 +65,7 @@ public class GameOver : MonoBehaviour
     {
         Initializer.need_coins = 10;
         Initializer.need_object = "resurect";
-        prefab = GameObject.Find("Dont_destroy").GetComponent<dont_destroy>().Prefab_Buy;
-        Instantiate(prefab, GameObject.Find("Canvas").transform);
+        Instantiate(GameObject.Find("Dont_destroy").GetComponent<dont_destroy>().Prefab_Buy, GameObject.Find("Canvas").transform);
         // The price of 10 is shown literally, so it must match need_coins above.
         GameObject.Find("txt_buy").GetComponent<UnityEngine.UI.Text>().text = Localizator.GetTextValue("buy_text_resurect") + 10 + Localizator.GetTextValue("buy_text");
     }
@@ -78,8 +76,7 @@ public class GameOver : MonoBehaviour
             sound[3].Stop();
             sound[4].Play();
         }
-        // "= +1" sets lives to 1; it does not add one.
-        GameObject.Find("Canvas").GetComponent<GameScreen>().lifes = +1;
+        GameObject.Find("Canvas").GetComponent<GameScreen>().lifes = 1;
         GameObject.Find("Hero_" + Initializer.choosen_hero).GetComponent<Hero>().resurect();
         Time.timeScale = 1;
         Destroy(this.gameObject);

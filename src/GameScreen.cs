@@ -6,7 +6,6 @@ using UnityEngine.UI;
 /// </summary>
 public class GameScreen : MonoBehaviour
 {
-    GameObject prefab;
     AudioSource[] sound;
     bool Play_pause;
 
@@ -49,8 +48,7 @@ public class GameScreen : MonoBehaviour
     public void buy_coins()
     {
         sound[0].Play();
-        prefab = GameObject.Find("Dont_destroy").GetComponent<dont_destroy>().Prefab_ADV;
-        Instantiate(prefab, GameObject.Find("Canvas").transform);
+        Instantiate(GameObject.Find("Dont_destroy").GetComponent<dont_destroy>().Prefab_ADV, GameObject.Find("Canvas").transform);
         GameObject.Find("Text_adv").GetComponent<Text>().text = Localizator.GetTextValue("ads_text");
         Time.timeScale = 0f;
     }
@@ -99,15 +97,14 @@ public class GameScreen : MonoBehaviour
         }
 
         mission_target = Initializer.choosen_map * 10;
-        // This looks up the Canvas's GameScreen, which is assumed to be this instance.
-        if (GameObject.Find("Canvas").GetComponent<GameScreen>().mission_target == 0)
+        if (mission_target == 0)
         {
             // The tutorial map has a target of 3.
             mission_target = 3;
         }
         // Over the whole level the ship grows by a total of 0.5 in scale; for map 5 that is 0.01
         // per kill.
-        add_size = (float) 0.5/(float)mission_target;
+        add_size = 0.5f/mission_target;
     }
     
     void Update()

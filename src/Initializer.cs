@@ -1,4 +1,3 @@
-using PlayerPrefs = UnityEngine.PlayerPrefs;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Firebase;

@@ -139,7 +139,7 @@ public static class Localizator
             {
                 result = _localizedTexts[activeLanguage][key];
             }
-            catch (Exception err) { Debug.Log(err.StackTrace.ToString()); }
+            catch (Exception err) { Debug.Log(err.StackTrace); }
             return result;
         }
         /// <summary>
@@ -153,7 +153,7 @@ public static class Localizator
             }
             catch (Exception err)
             {
-                Debug.Log(err.StackTrace.ToString());
+                Debug.Log(err.StackTrace);
                 return null;
             }
         }
