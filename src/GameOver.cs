@@ -66,8 +66,7 @@ public class GameOver : MonoBehaviour
         Initializer.need_coins = 10;
         Initializer.need_object = "resurect";
         Instantiate(GameObject.Find("Dont_destroy").GetComponent<dont_destroy>().Prefab_Buy, GameObject.Find("Canvas").transform);
-        // The price of 10 is shown literally, so it must match need_coins above.
-        GameObject.Find("txt_buy").GetComponent<UnityEngine.UI.Text>().text = Localizator.GetTextValue("buy_text_resurect") + 10 + Localizator.GetTextValue("buy_text");
+        GameObject.Find("txt_buy").GetComponent<UnityEngine.UI.Text>().text = Localizator.GetTextValue("buy_text_resurect") + Initializer.need_coins + Localizator.GetTextValue("buy_text");
     }
     public void post_continueGame()
     {

@@ -77,7 +77,7 @@ public class GameScreen : MonoBehaviour
         Initializer.need_object = "add_live";
         Initializer.need_coins = 5;
         Instantiate(GameObject.Find("Dont_destroy").GetComponent<dont_destroy>().Prefab_Buy, GameObject.Find("Canvas").transform);
-        GameObject.Find("txt_buy").GetComponent<UnityEngine.UI.Text>().text = Localizator.GetTextValue("buy_text_live") + 5 + Localizator.GetTextValue("buy_text");
+        GameObject.Find("txt_buy").GetComponent<UnityEngine.UI.Text>().text = Localizator.GetTextValue("buy_text_live") + Initializer.need_coins + Localizator.GetTextValue("buy_text");
     }
     // Use this for initialization
     void Start ()
