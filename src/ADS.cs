@@ -43,7 +43,7 @@ public class ADS :  MonoBehaviour
     private bool isGoogleADS;
 
     public GameObject Loadscreen;
-    private GameObject g;
+    private GameObject loadingScreen;
     private const string TestDeviceID = "256BB5B2EB7B10AB14081B6A46B56212";
     private const string TestDeviceID1 = "7801EF738E329B4376F20E91C951BC5F";
         private const string TestDeviceID2 = "F36ECF57C85CCC3F773B6442AAC5E217";
@@ -243,7 +243,7 @@ public class ADS :  MonoBehaviour
     {
         // The loading screen must exist before LoadScene runs, because LoadScene reads its
         // LoadSceneAsinc component.
-        g = Instantiate(Loadscreen, GameObject.Find("Canvas").transform);
+        loadingScreen = Instantiate(Loadscreen, GameObject.Find("Canvas").transform);
         Debug.Log(scene);
         nextScene = scene;
         currentScene = SceneManager.GetActiveScene().name;
@@ -264,7 +264,7 @@ public class ADS :  MonoBehaviour
 
     public void ShowBack(string scene)
     {
-        g = Instantiate(Loadscreen, GameObject.Find("Canvas").transform);
+        loadingScreen = Instantiate(Loadscreen, GameObject.Find("Canvas").transform);
         nextScene = scene;
         currentScene = SceneManager.GetActiveScene().name;
         if (countADS > 2&& currentScene == "MapScreen"&&Initializer.tutorial)
@@ -328,7 +328,7 @@ public class ADS :  MonoBehaviour
 
     private void LoadScene()
     {
-        g.GetComponent<LoadSceneAsinc>().LoadScene(nextScene);
+        loadingScreen.GetComponent<LoadSceneAsinc>().LoadScene(nextScene);
     }
 
     //Appache events

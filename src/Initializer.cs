@@ -18,7 +18,7 @@ public class Initializer : MonoBehaviour
     public static bool music_on = true;
     public static string need_object = string.Empty;
     public static bool firstGameOver = false;
-    public static bool dont_desrtoy;
+    public static bool dont_destroy;
     public static bool start_on;
     public static int rate_on;
     public static bool tutorial;

@@ -9,7 +9,7 @@ public class arrow : MonoBehaviour
     Transform trans;
     
     Vector3 vel, pos;
-    Vector3 plu;
+    Vector3 tail_offset;
 
     int x=0;
 
@@ -31,7 +31,7 @@ public class arrow : MonoBehaviour
             rig = this.gameObject.GetComponent<Rigidbody>();
 
             rig.useGravity = true;
-            plu = new Vector3(0,0,-2);
+            tail_offset = new Vector3(0,0,-2);
             trans = transform;
 
             rig.angularDrag = 0.5f;
@@ -51,7 +51,7 @@ public class arrow : MonoBehaviour
         {
             transform.Rotate(0, 0, -0.01f);
             rig.mass += 0.05f;
-            pos = trans.position + trans.TransformDirection(plu);
+            pos = trans.position + trans.TransformDirection(tail_offset);
             vel = trans.InverseTransformDirection(rig.velocity);
             vel.z = 0;
             // For example, a lateral speed of 20 becomes a correction of -0.01 per step.

@@ -9,7 +9,7 @@ public class arrow_orc : MonoBehaviour
     Transform trans;
     
     Vector3 vel, pos;
-    Vector3 plu;
+    Vector3 tail_offset;
     Orc owner;
 
     public int x=0;
@@ -53,7 +53,7 @@ public class arrow_orc : MonoBehaviour
             rig = this.gameObject.GetComponent<Rigidbody>();
 
             rig.useGravity = true;
-            plu = new Vector3(0,0,-2);
+            tail_offset = new Vector3(0,0,-2);
             trans = transform;
 
             rig.angularDrag = 0.5f;
@@ -69,7 +69,7 @@ public class arrow_orc : MonoBehaviour
         {
             transform.Rotate(0, 0, -0.01f);
             rig.mass += 0.05f;
-            pos = trans.position + trans.TransformDirection(plu);
+            pos = trans.position + trans.TransformDirection(tail_offset);
             vel = trans.InverseTransformDirection(rig.velocity);
             vel.z = 0;
             vel = -vel / 2000;

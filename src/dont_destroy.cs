@@ -13,10 +13,10 @@ public class dont_destroy : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // The static flag keeps only the first instance persistent across scene loads.
-        if (!Initializer.dont_desrtoy)
+        if (!Initializer.dont_destroy)
         {
 
-            Initializer.dont_desrtoy = true;
+            Initializer.dont_destroy = true;
             DontDestroyOnLoad(this.gameObject);
         }
     }
