@@ -33,6 +33,9 @@ public abstract class GameTest : IDisposable
         Console.SetOut(output);
         before?.Invoke();
         Game.Start();
+        // The AppAche ad and its icon come over real HTTP, which may take longer than the boot's frames.
+        for (int i = 0; i < 50 && !Find("Canvas/AppAcheAdsIcon"); i++)
+            Do("wait 0.1");
     }
 
     // No script of the game may have thrown.
